@@ -343,6 +343,11 @@ namespace ZalleNex
 						System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(error.ToString());
 					}
 				}
+				else
+				{
+					cb7ca99747b91f2ee45b369c0c20f66de++;
+					ShowStep(cb7ca99747b91f2ee45b369c0c20f66de);
+				}
 			}
 		}
 
@@ -389,9 +394,9 @@ namespace ZalleNex
 		/// </summary>
 		private void BuildSourceTree()
 		{
-			c677e3de71c0906e589213ee840819825 = new System.Windows.Forms.TreeNode(Environment.MachineName,0,0);
+			c677e3de71c0906e589213ee840819825 = new System.Windows.Forms.TreeNode(Environment.MachineName,0,0) { Name = Environment.MachineName };
 			System.Windows.Forms.TreeNode folderNode;
-			System.Windows.Forms.TreeNode nodBelow2 = new System.Windows.Forms.TreeNode { Text = c4a1676559f600053bda44b26555092f4.Text, Tag = c4a1676559f600053bda44b26555092f4.Text, ImageIndex = 2, SelectedImageIndex = 2 };
+			System.Windows.Forms.TreeNode nodBelow2 = new System.Windows.Forms.TreeNode { Text = c4a1676559f600053bda44b26555092f4.Text, Name = c4a1676559f600053bda44b26555092f4.Text, Tag = c4a1676559f600053bda44b26555092f4.Text, ImageIndex = 2, SelectedImageIndex = 2 };
 			folderNode = nodBelow2; folderNode.Text = c4a1676559f600053bda44b26555092f4.Text;
 			System.Windows.Forms.TreeNode nodBelow3 = folderNode.Nodes.Add(ResourceStrings.Get(3137));
 			c677e3de71c0906e589213ee840819825.Nodes.Add(folderNode);

@@ -124,6 +124,7 @@ namespace ZalleNex
             else
             {
                 Properties.Settings.Default.last_used_directory = paths[0].Trim();
+                LoadTreeView();
             }
         }
 
