@@ -1,0 +1,48 @@
+#!/bin/bash
+# Starts Dovecot (Debian's dovecot-imapd) on 127.0.0.1:993 for the account upload, with its own
+# configuration in a temporary folder: a self-signed certificate, one user (tester / secret) in a
+# passwd-file, maildir storage. Does nothing when something already listens on that port.
+set -e
+if (exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null; then exit 0; fi
+dir=$(mktemp -d /tmp/imap-server.XXXXXX)
+chmod 755 "$dir"
+mkdir -p "$dir/run" "$dir/home/tester"
+chown nobody:nogroup "$dir/home/tester"
+openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=localhost \
+	-keyout "$dir/key.pem" -out "$dir/cert.pem" 2>/dev/null
+echo "tester:{PLAIN}secret:$(id -u nobody):$(id -g nobody)::$dir/home/tester" > "$dir/passwd"
+cat > "$dir/dovecot.conf" <<CONF
+base_dir = $dir/run
+log_path = $dir/dovecot.log
+protocols = imap
+listen = 127.0.0.1
+ssl = required
+ssl_cert = <$dir/cert.pem
+ssl_key = <$dir/key.pem
+ssl_dh = </usr/share/dovecot/dh.pem
+first_valid_uid = $(id -u nobody)
+mail_location = maildir:~/Maildir
+passdb {
+  driver = passwd-file
+  args = $dir/passwd
+}
+userdb {
+  driver = passwd-file
+  args = $dir/passwd
+}
+service imap-login {
+  inet_listener imap {
+    port = 0
+  }
+  inet_listener imaps {
+    port = 993
+  }
+}
+CONF
+dovecot -c "$dir/dovecot.conf"
+for i in $(seq 50); do
+	(exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null && exit 0
+	sleep 0.2
+done
+cat "$dir/dovecot.log" >&2
+exit 1
