@@ -104,7 +104,7 @@ namespace ZalleNex
 				return;
 			string folder = e.Node.Tag.ToString();
 			nodes.Clear();
-			foreach ( string entry in Directory.GetDirectories(folder).Concat(Directory.GetFiles(folder)) )
+			foreach ( string entry in Directory.GetDirectories(folder).OrderBy(entry => entry).Concat(Directory.GetFiles(folder).OrderBy(entry => entry)) )
 			{
 				TreeNode node = nodes.Add(Path.GetFileName(entry), Path.GetFileName(entry));
 				node.Tag = entry;
