@@ -137,9 +137,10 @@ namespace ZalleNex
 			}
 		}
 
+		/// <summary>Accepts only a certificate that passed the system's checks.</summary>
 		private static bool BypassCertificateErrorCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
 		{
-			return true;
+			return errors == SslPolicyErrors.None;
 		}
 	}
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -349,6 +351,8 @@ namespace ZalleNex.Tests
 				folder.Delete();
 				Assert.Equal(new[] { "Message 1", "Message 1", "Message 2", "Message 2", "Message 3" }, subjects);
 			}
+			// The check that the window set up refuses a certificate that failed the system's checks.
+			Assert.False(ServicePointManager.ServerCertificateValidationCallback(window, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
 		}
 
 		[Fact]

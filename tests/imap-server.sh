@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts Dovecot (Debian's dovecot-imapd) on 127.0.0.1:993 for the account upload, with its own
-# configuration in a temporary folder: a self-signed certificate, one user (tester / secret) in a
-# passwd-file, maildir storage. Does nothing when something already listens on that port.
+# configuration in a temporary folder: a self-signed certificate, which Mono's store of this user
+# trusts, one user (tester / secret) in a passwd-file, maildir storage. Does nothing when something
+# already listens on that port.
 set -e
 if (exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null; then exit 0; fi
 dir=$(mktemp -d /tmp/imap-server.XXXXXX)
@@ -10,6 +11,7 @@ mkdir -p "$dir/run" "$dir/home/tester"
 chown nobody:nogroup "$dir/home/tester"
 openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=localhost \
 	-keyout "$dir/key.pem" -out "$dir/cert.pem" 2>/dev/null
+cert-sync --user "$dir/cert.pem" >/dev/null
 echo "tester:{PLAIN}secret:$(id -u nobody):$(id -g nobody)::$dir/home/tester" > "$dir/passwd"
 cat > "$dir/dovecot.conf" <<CONF
 base_dir = $dir/run
