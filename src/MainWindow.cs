@@ -291,10 +291,10 @@ namespace ZalleNex
 									{
 										cc8e7aa2c361939bb1d09b92058b60e42 = new System.Threading.Thread(ConvertJob18);
 									}
-									// Controls are locked only when a thread was chosen. Start
-									// runs either way, so a type with no matching job reaches
-									// Start on a null or earlier reference.
-									if ( cc8e7aa2c361939bb1d09b92058b60e42 != null )
+									// Controls are locked and the job started only when a new
+									// thread was chosen. A type with no matching job leaves the
+									// field null or holding a finished thread, and starts nothing.
+									if ( cc8e7aa2c361939bb1d09b92058b60e42 != null && cc8e7aa2c361939bb1d09b92058b60e42.ThreadState == System.Threading.ThreadState.Unstarted )
 									{
 										cb836b39b6d8ae9fc35ed06cda824318a.Text = ResourceStrings.Get(763);
 										c8537d8db83e175345a434103016c62dc.Enabled = false;
@@ -302,8 +302,8 @@ namespace ZalleNex
 										ca059a0846c79d9198e4389cbbebc86ed.Visible = false;
 										ca059a0846c79d9198e4389cbbebc86ed.Enabled = false;
 										ce8bc7dc5e216cfdd1905d0ab18b29ee0.Enabled = false;
+										cc8e7aa2c361939bb1d09b92058b60e42.Start();
 									}
-									cc8e7aa2c361939bb1d09b92058b60e42.Start();
 								}
 								else if ( ce1c08718ec72f171b78668df9099b308 == ResourceStrings.Get(2691) )
 								{
@@ -312,16 +312,16 @@ namespace ZalleNex
 									else if ( cdc12ead8848d9e7354ac12f0e0a0129f == 14 )
 										cc8e7aa2c361939bb1d09b92058b60e42 = new System.Threading.Thread(ConvertJob14);
 									// The thread field keeps its old value between runs, so a
-									// finished thread from an earlier run would pass this check.
-									if ( cc8e7aa2c361939bb1d09b92058b60e42 != null )
+									// finished thread from an earlier run is not started again.
+									if ( cc8e7aa2c361939bb1d09b92058b60e42 != null && cc8e7aa2c361939bb1d09b92058b60e42.ThreadState == System.Threading.ThreadState.Unstarted )
 									{
 										cb836b39b6d8ae9fc35ed06cda824318a.Text = ResourceStrings.Get(763);
 										ccb2a76ddb76f32db039b057f851f6e62.Visible = false;
 										ca059a0846c79d9198e4389cbbebc86ed.Visible = false;
 										ca059a0846c79d9198e4389cbbebc86ed.Enabled = false;
 										ce8bc7dc5e216cfdd1905d0ab18b29ee0.Enabled = false;
+										cc8e7aa2c361939bb1d09b92058b60e42.Start();
 									}
-									cc8e7aa2c361939bb1d09b92058b60e42.Start();
 								}
 							}
 							else

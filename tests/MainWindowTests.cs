@@ -277,6 +277,10 @@ namespace ZalleNex.Tests
 			Assert.Empty(Convert(window));
 			Assert.Equal(3, Directory.GetFiles(Path.Combine(target, "one")).Length);
 			Assert.Equal(2, Directory.GetFiles(Path.Combine(target, "two")).Length);
+			// The folders type in the files mode has no job, so nothing starts.
+			window = ReadyToConvert(14, target);
+			Assert.Empty(Convert(window));
+			Assert.Null(Get<Thread>(window, JobThread));
 		}
 
 		[Fact]
