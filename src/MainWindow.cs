@@ -40,7 +40,7 @@ namespace ZalleNex
 							// The worker thread is suspended while the question is open, so it
 							// makes no progress before the user answers. It is resumed afterwards
 							// whichever answer is given.
-							if ( cc8e7aa2c361939bb1d09b92058b60e42 != null )
+							if ( cc8e7aa2c361939bb1d09b92058b60e42 != null && cc8e7aa2c361939bb1d09b92058b60e42.IsAlive )
 								cc8e7aa2c361939bb1d09b92058b60e42.Suspend();
 							string message = ResourceStrings.Get(772);
 							System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.YesNo;
@@ -51,7 +51,7 @@ namespace ZalleNex
 								c8ec10d4875f14b60ff9789fde65eb0e6 = true;
 							else
 								c8ec10d4875f14b60ff9789fde65eb0e6 = false;
-							if ( cc8e7aa2c361939bb1d09b92058b60e42 != null )
+							if ( cc8e7aa2c361939bb1d09b92058b60e42 != null && cc8e7aa2c361939bb1d09b92058b60e42.IsAlive )
 								cc8e7aa2c361939bb1d09b92058b60e42.Resume();
 						}
 						else
