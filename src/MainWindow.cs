@@ -279,9 +279,10 @@ namespace ZalleNex
 										// whose path is that name plus a suffix. The folder
 										// becomes the new target.
 										c94dfeda9062e344b57c7bef984dd7293 = ce051b2b321b44e6e7e8d942e02a9a925 + ResourceStrings.Get(2448) + ResourceStrings.Get(2663) + stamp;
-										// The returned FileStream is left open and is not disposed
-										// in this method.
+										// The returned FileStream is closed at once, so the file is
+										// not left locked.
 										System.IO.FileStream createdFile = File.Create(c94dfeda9062e344b57c7bef984dd7293);
+										createdFile.Dispose();
 										c94dfeda9062e344b57c7bef984dd7293 = ce051b2b321b44e6e7e8d942e02a9a925 + ResourceStrings.Get(2448) + ResourceStrings.Get(2663) + stamp + ResourceStrings.Get(2682);
 										System.IO.DirectoryInfo createdDirectory = Directory.CreateDirectory(c94dfeda9062e344b57c7bef984dd7293);
 										cc8e49433fdf973446488b2b8e98131b5.Text = c94dfeda9062e344b57c7bef984dd7293;
