@@ -397,7 +397,8 @@ namespace ZalleNex
 		{
 			c677e3de71c0906e589213ee840819825 = new System.Windows.Forms.TreeNode(Environment.MachineName,0,0) { Name = Environment.MachineName };
 			System.Windows.Forms.TreeNode folderNode;
-			System.Windows.Forms.TreeNode nodBelow2 = new System.Windows.Forms.TreeNode { Text = c4a1676559f600053bda44b26555092f4.Text, Name = c4a1676559f600053bda44b26555092f4.Text, Tag = c4a1676559f600053bda44b26555092f4.Text, ImageIndex = 2, SelectedImageIndex = 2 };
+			// GetCheckedFiles cuts each name at its last backslash, so the folder's name ends with one.
+			System.Windows.Forms.TreeNode nodBelow2 = new System.Windows.Forms.TreeNode { Text = c4a1676559f600053bda44b26555092f4.Text, Name = c4a1676559f600053bda44b26555092f4.Text + @"\", Tag = c4a1676559f600053bda44b26555092f4.Text, ImageIndex = 2, SelectedImageIndex = 2 };
 			folderNode = nodBelow2; folderNode.Text = c4a1676559f600053bda44b26555092f4.Text;
 			System.Windows.Forms.TreeNode nodBelow3 = folderNode.Nodes.Add(ResourceStrings.Get(3137));
 			c677e3de71c0906e589213ee840819825.Nodes.Add(folderNode);

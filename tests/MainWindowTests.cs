@@ -206,6 +206,11 @@ namespace ZalleNex.Tests
 			Assert.Equal(new[] { "a.mbox", "b.mbox", "c.mbox" }, files.Select(file => Path.GetFileName(file.Replace('\\', '/'))).OrderBy(name => name));
 			// The next start shows the same folder.
 			Assert.Equal(temp, Get<TextBox>(Open(), FolderBox).Text);
+			// A folder typed with backslashes, as on Windows, keeps its checked mailboxes.
+			window = OpenAtMailboxes(temp.Replace('/', '\\'));
+			Check(window, "a.mbox");
+			Next(window);
+			Assert.True(File.Exists(Assert.Single(Get<List<string>>(window, CheckedFiles))));
 		}
 
 		[Fact]
@@ -239,9 +244,9 @@ namespace ZalleNex.Tests
 				.Invoke(window, new object[] { tree, new DragEventArgs(new DataObject(DataFormats.FileDrop, folders), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
 			string refusal = (string)typeof(MainWindow).Assembly.GetType("ZalleNex.Text_Items").GetField("error_only_one_folder").GetValue(null);
 			Assert.Equal(new[] { refusal }, Answering(DialogResult.OK, () => drop(new[] { other, temp })));
-			Assert.Equal(temp, tree.Nodes[0].Nodes[0].Name);
+			Assert.Equal(temp, tree.Nodes[0].Nodes[0].Text);
 			drop(new[] { other });
-			Assert.Equal(other, tree.Nodes[0].Nodes[0].Name);
+			Assert.Equal(other, tree.Nodes[0].Nodes[0].Text);
 			Assert.Equal(other, Get<TextBox>(Open(), FolderBox).Text);
 		}
 
