@@ -1,9 +1,18 @@
 #!/bin/bash
 # Starts Dovecot (Debian's dovecot-imapd) on 127.0.0.1:993 for the account upload, with its own
 # configuration in a temporary folder: a self-signed certificate, which Mono's store of this user
-# trusts, one user (tester / secret) in a passwd-file, maildir storage. Does nothing when something
-# already listens on that port.
+# trusts, one user (tester / secret) in a passwd-file, maildir storage. A Dovecot that an earlier run
+# of this script left is stopped first, as Mono's store may not trust its certificate. Does nothing
+# when something else listens on that port.
 set -e
+for pidfile in /tmp/imap-server.*/run/master.pid; do
+	pid=$(cat "$pidfile" 2>/dev/null) || continue
+	[ "$(cat /proc/$pid/comm 2>/dev/null)" = dovecot ] && kill "$pid" || true
+done
+for i in $(seq 50); do
+	(exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null || break
+	sleep 0.2
+done
 if (exec 3<>/dev/tcp/127.0.0.1/993) 2>/dev/null; then exit 0; fi
 dir=$(mktemp -d /tmp/imap-server.XXXXXX)
 chmod 755 "$dir"
