@@ -18,7 +18,9 @@ dir=$(mktemp -d /tmp/imap-server.XXXXXX)
 chmod 755 "$dir"
 mkdir -p "$dir/run" "$dir/home/tester"
 chown nobody:nogroup "$dir/home/tester"
-openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=localhost \
+# Each certificate has a subject of its own: cert-sync --user, replacing an earlier one of the same
+# subject, leaves Mono's newer store empty.
+openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=localhost/OU=${dir##*/}" \
 	-keyout "$dir/key.pem" -out "$dir/cert.pem" 2>/dev/null
 cert-sync --user "$dir/cert.pem" >/dev/null
 echo "tester:{PLAIN}secret:$(id -u nobody):$(id -g nobody)::$dir/home/tester" > "$dir/passwd"
