@@ -41,7 +41,7 @@ namespace ZalleNex
 		/// </summary>
 		private void ConvertMailboxes(bool copyMailboxes, bool packTarget)
 		{
-			string target = (string)Invoke(new Func<string>(() => cc8e49433fdf973446488b2b8e98131b5.Text));
+			string target = (string)Invoke(new Func<string>(() => targetFolderTextBox.Text));
 			try
 			{
 				Directory.CreateDirectory(target);
@@ -54,8 +54,8 @@ namespace ZalleNex
 						Directory.CreateDirectory(folder);
 						message.WriteTo(Path.Combine(folder, number + ".eml"));
 					}, null);
-				if ( packTarget && ! c8ec10d4875f14b60ff9789fde65eb0e6 )
-					ZipFile.CreateFromDirectory(target, c59b62122693802310b77266ccc5e3d6c);
+				if ( packTarget && ! stopRequested )
+					ZipFile.CreateFromDirectory(target, packedFilePath);
 			}
 			catch ( Exception error )
 			{
@@ -74,7 +74,7 @@ namespace ZalleNex
 			int done = 0;
 			foreach ( string entry in srcMboxFiles )
 			{
-				foreach ( string mailbox in c544b55947dc2adfd4cebbb022729a73e ? new[] { entry } : Directory.GetFiles(entry) )
+				foreach ( string mailbox in filesMode ? new[] { entry } : Directory.GetFiles(entry) )
 				{
 					int count = 0;
 					try
@@ -82,10 +82,10 @@ namespace ZalleNex
 						using ( FileStream stream = File.OpenRead(mailbox) )
 						{
 							MimeParser parser = new MimeParser(stream, MimeFormat.Mbox);
-							while ( ! c8ec10d4875f14b60ff9789fde65eb0e6 && ! parser.IsEndOfStream )
+							while ( ! stopRequested && ! parser.IsEndOfStream )
 								storeMessage(mailbox, ++count, parser.ParseMessage());
 						}
-						if ( c8ec10d4875f14b60ff9789fde65eb0e6 )
+						if ( stopRequested )
 						{
 							WriteLog(mailbox + ": stopped after " + count + " messages");
 							return;
@@ -112,7 +112,7 @@ namespace ZalleNex
 		/// <summary>Uploads the checked mailboxes into a new folder, named by the target box, of the account.</summary>
 		private void AccountWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			string[] account = (string[])Invoke(new Func<string[]>(() => new[] { c1583ce55637d453524fcb27881e3528c.Text, c5db9dea64629595fe361da59a7cc77a2.Text, cc8e49433fdf973446488b2b8e98131b5.Text }));
+			string[] account = (string[])Invoke(new Func<string[]>(() => new[] { userTextBox.Text, passwordTextBox.Text, targetFolderTextBox.Text }));
 			Client = new ImapClient();
 			try
 			{
@@ -133,7 +133,7 @@ namespace ZalleNex
 			if ( e.Error != null )
 			{
 				WriteLog(e.Error.Message);
-				MessageBox.Show(e.Error.Message, c248b8ff0fbedeb79792d771494026bce, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(e.Error.Message, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace ZalleNex
                             {
                                 FileAttributes pathFileAttribute = File.GetAttributes(pathFile);
 
-                                if (c544b55947dc2adfd4cebbb022729a73e)
+                                if (filesMode)
                                 {
                                     // Il est inutile d'insérer les dossiers.
                                     if ((pathFileAttribute & FileAttributes.Directory) != FileAttributes.Directory)
@@ -102,9 +102,9 @@ namespace ZalleNex
         /// <param name="disposing">true si les ressources managées doivent être supprimées ; sinon, false.</param>
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (cd82c822b4f1de284c167c5acb3dc66a7 != null))
+            if (disposing && (components != null))
             {
-                cd82c822b4f1de284c167c5acb3dc66a7.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -150,7 +150,7 @@ namespace ZalleNex
         {
             GetAccountInfo();
             LoadTreeView();
-            c5aba7aea462ba6451ae77e47512907c9.ShowDropDown();
+            languageDropDownButton.ShowDropDown();
 
             BypassCertificateError();
         }

@@ -13,9 +13,9 @@ namespace ZalleNex
 		public MainWindow()
 		{
 			InitializeComponent();
-			c0ae1cf8e88ed69c4ed6dda3406174b12 = Path.GetDirectoryName(typeof(MainWindow).Assembly.Location) + Path.DirectorySeparatorChar;
-			c248b8ff0fbedeb79792d771494026bce = Application.ProductName;
-			c8537d8db83e175345a434103016c62dc.SelectedIndex = 0;
+			logFolder = Path.GetDirectoryName(typeof(MainWindow).Assembly.Location) + Path.DirectorySeparatorChar;
+			messageBoxCaption = Application.ProductName;
+			conversionTypeListBox.SelectedIndex = 0;
 			filesRadioButton.Checked = true;
 			ShowLanguageTexts();
 			ShowStep(0);
@@ -23,7 +23,7 @@ namespace ZalleNex
 
 		private void LanguageItem_Click(object sender, EventArgs e)
 		{
-			languageIndex = c5aba7aea462ba6451ae77e47512907c9.DropDownItems.IndexOf((ToolStripItem)sender);
+			languageIndex = languageDropDownButton.DropDownItems.IndexOf((ToolStripItem)sender);
 			ShowLanguageTexts();
 		}
 
@@ -33,39 +33,39 @@ namespace ZalleNex
 		/// </summary>
 		private void ShowLanguageTexts()
 		{
-			string back = ce8bc7dc5e216cfdd1905d0ab18b29ee0.Text, next = cb836b39b6d8ae9fc35ed06cda824318a.Text, help = ccb2a76ddb76f32db039b057f851f6e62.Text, title = Text, language = c5aba7aea462ba6451ae77e47512907c9.Text;
+			string back = backButton.Text, next = nextButton.Text, help = helpLinkLabel.Text, title = Text, language = languageDropDownButton.Text;
 			LoadLanguageTexts(ref back, ref next, ref help, ref title, ref language);
-			ce8bc7dc5e216cfdd1905d0ab18b29ee0.Text = back;
-			cb836b39b6d8ae9fc35ed06cda824318a.Text = next;
-			ccb2a76ddb76f32db039b057f851f6e62.Text = help;
+			backButton.Text = back;
+			nextButton.Text = next;
+			helpLinkLabel.Text = help;
 			Text = title;
-			c5aba7aea462ba6451ae77e47512907c9.Text = language;
+			languageDropDownButton.Text = language;
 		}
 
 		private void ShowStep(int step)
 		{
-			c3ce05861e5f8b931154599e9ace3340f.SelectedIndex = step;
-			ce8bc7dc5e216cfdd1905d0ab18b29ee0.Enabled = step >= 1;
+			stepTabControl.SelectedIndex = step;
+			backButton.Enabled = step >= 1;
 			if ( step == 4 )
-				srcMboxFiles = GetCheckedFiles(cc48c3ebf5aa328be67efb0681bba00ce.Nodes, new List<string>());
+				srcMboxFiles = GetCheckedFiles(sourceTreeView.Nodes, new List<string>());
 		}
 
 		private void ConversionTypeList_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			cdc12ead8848d9e7354ac12f0e0a0129f = c8537d8db83e175345a434103016c62dc.SelectedIndex;
+			conversionType = conversionTypeListBox.SelectedIndex;
 		}
 
 		private void SourceMode_CheckedChanged(object sender, EventArgs e)
 		{
 			if ( ! ((RadioButton)sender).Checked )
 				return;
-			c544b55947dc2adfd4cebbb022729a73e = sender == filesRadioButton;
-			ce1c08718ec72f171b78668df9099b308 = ((RadioButton)sender).Text;
+			filesMode = sender == filesRadioButton;
+			sourceMode = ((RadioButton)sender).Text;
 		}
 
 		private void SourceFolderBox_TextChanged(object sender, EventArgs e)
 		{
-			Properties.Settings.Default.last_used_directory = c4a1676559f600053bda44b26555092f4.Text;
+			Properties.Settings.Default.last_used_directory = sourceFolderTextBox.Text;
 			Properties.Settings.Default.Save();
 			LoadTreeView();
 		}
@@ -77,20 +77,20 @@ namespace ZalleNex
 		private void LoadTreeView()
 		{
 			// Showing another folder raises TextChanged, whose handler comes back here.
-			if ( c4a1676559f600053bda44b26555092f4.Text != Properties.Settings.Default.last_used_directory )
+			if ( sourceFolderTextBox.Text != Properties.Settings.Default.last_used_directory )
 			{
-				c4a1676559f600053bda44b26555092f4.Text = Properties.Settings.Default.last_used_directory;
+				sourceFolderTextBox.Text = Properties.Settings.Default.last_used_directory;
 				return;
 			}
-			cc48c3ebf5aa328be67efb0681bba00ce.Nodes.Clear();
-			if ( Directory.Exists(c4a1676559f600053bda44b26555092f4.Text) )
+			sourceTreeView.Nodes.Clear();
+			if ( Directory.Exists(sourceFolderTextBox.Text) )
 				BuildSourceTree();
 		}
 
 		private void ShowSourceTree()
 		{
-			cc48c3ebf5aa328be67efb0681bba00ce.Nodes.Add(c677e3de71c0906e589213ee840819825);
-			c677e3de71c0906e589213ee840819825.Expand();
+			sourceTreeView.Nodes.Add(rootNode);
+			rootNode.Expand();
 		}
 
 		/// <summary>
@@ -116,7 +116,7 @@ namespace ZalleNex
 		private void WriteLog(string line)
 		{
 			lock ( logLock )
-				File.AppendAllText(c0ae1cf8e88ed69c4ed6dda3406174b12 + ResourceStrings.Get(872), line + Environment.NewLine);
+				File.AppendAllText(logFolder + ResourceStrings.Get(872), line + Environment.NewLine);
 		}
 
 		/// <summary>Sets the progress bar; -1 resets it.</summary>
@@ -127,7 +127,7 @@ namespace ZalleNex
 				Invoke(new Action<int>(SetProgress), value);
 				return;
 			}
-			c3a70ae5bb95dcdf9f06d6624563a2cba.Value = value == -1 ? 0 : value;
+			progressBar.Value = value == -1 ? 0 : value;
 		}
 
 		/// <summary>Undoes what starting a job hid or disabled, and clears the stop flag.</summary>
@@ -138,15 +138,15 @@ namespace ZalleNex
 				Invoke(new MethodInvoker(RestoreControls));
 				return;
 			}
-			c8537d8db83e175345a434103016c62dc.Enabled = true;
-			ccb2a76ddb76f32db039b057f851f6e62.Visible = true;
-			ca059a0846c79d9198e4389cbbebc86ed.Visible = true;
-			ca059a0846c79d9198e4389cbbebc86ed.Enabled = true;
-			ce8bc7dc5e216cfdd1905d0ab18b29ee0.Enabled = true;
-			c1583ce55637d453524fcb27881e3528c.Enabled = true;
-			c5db9dea64629595fe361da59a7cc77a2.Enabled = true;
+			conversionTypeListBox.Enabled = true;
+			helpLinkLabel.Visible = true;
+			languageToolStrip.Visible = true;
+			languageToolStrip.Enabled = true;
+			backButton.Enabled = true;
+			userTextBox.Enabled = true;
+			passwordTextBox.Enabled = true;
 			ShowLanguageTexts();
-			c8ec10d4875f14b60ff9789fde65eb0e6 = false;
+			stopRequested = false;
 		}
 
 		/// <summary>
@@ -159,8 +159,8 @@ namespace ZalleNex
 			string profile = File.Exists(profiles) ? File.ReadAllLines(profiles).FirstOrDefault(line => line.StartsWith("Path=")) : null;
 			if ( profile == null )
 				return;
-			ce051b2b321b44e6e7e8d942e02a9a925 = Path.Combine(clientFolder, profile.Substring("Path=".Length), "Mail", "Local Folders");
-			cdd627ab68b7c2cb7fe0b9932958ffd3b = Directory.Exists(ce051b2b321b44e6e7e8d942e02a9a925);
+			localFoldersPath = Path.Combine(clientFolder, profile.Substring("Path=".Length), "Mail", "Local Folders");
+			localFoldersFound = Directory.Exists(localFoldersPath);
 		}
 	}
 }

@@ -17,11 +17,11 @@ namespace ZalleNex.Tests
 	/// <summary>Drives the wizard through its controls, as the program starts it.</summary>
 	public class MainWindowTests : IDisposable
 	{
-		const string Step = "cb7ca99747b91f2ee45b369c0c20f66de", Tabs = "c3ce05861e5f8b931154599e9ace3340f", NextButton = "cb836b39b6d8ae9fc35ed06cda824318a",
-			BackButton = "ce8bc7dc5e216cfdd1905d0ab18b29ee0", HelpLink = "ccb2a76ddb76f32db039b057f851f6e62", Language = "c5aba7aea462ba6451ae77e47512907c9",
-			TypeList = "c8537d8db83e175345a434103016c62dc", FolderBox = "c4a1676559f600053bda44b26555092f4", Tree = "cc48c3ebf5aa328be67efb0681bba00ce",
-			TargetBox = "cc8e49433fdf973446488b2b8e98131b5", UserBox = "c1583ce55637d453524fcb27881e3528c", PasswordBox = "c5db9dea64629595fe361da59a7cc77a2",
-			JobThread = "cc8e7aa2c361939bb1d09b92058b60e42", Worker = "cc8516826d40dc85af5705e9f3701bd98", CheckedFiles = "srcMboxFiles";
+		const string Step = "currentStep", Tabs = "stepTabControl", NextButton = "nextButton",
+			BackButton = "backButton", HelpLink = "helpLinkLabel", Language = "languageDropDownButton",
+			TypeList = "conversionTypeListBox", FolderBox = "sourceFolderTextBox", Tree = "sourceTreeView",
+			TargetBox = "targetFolderTextBox", UserBox = "userTextBox", PasswordBox = "passwordTextBox",
+			JobThread = "jobThread", Worker = "accountWorker", CheckedFiles = "srcMboxFiles";
 		static readonly string LogPath = Path.Combine(Path.GetDirectoryName(typeof(MainWindow).Assembly.Location), "872");
 		readonly string temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 		readonly List<MainWindow> windows = new List<MainWindow>();
@@ -170,9 +170,9 @@ namespace ZalleNex.Tests
 			Next(window);
 			Get<RadioButton>(window, "foldersRadioButton").Checked = true;
 			Assert.Equal(2, Get<TabControl>(window, Tabs).SelectedIndex);
-			Assert.Equal(5, Get<int>(window, "cdc12ead8848d9e7354ac12f0e0a0129f"));
-			Assert.Equal("2691", Get<string>(window, "ce1c08718ec72f171b78668df9099b308"));
-			Assert.False(Get<bool>(window, "c544b55947dc2adfd4cebbb022729a73e"));
+			Assert.Equal(5, Get<int>(window, "conversionType"));
+			Assert.Equal("2691", Get<string>(window, "sourceMode"));
+			Assert.False(Get<bool>(window, "filesMode"));
 			Assert.Equal(new[] { "2939" }, Answering(DialogResult.No, () => Back(window)));
 			Assert.Equal(2, Get<int>(window, Step));
 			Answering(DialogResult.Yes, () => { Back(window); Back(window); });
@@ -309,7 +309,7 @@ namespace ZalleNex.Tests
 				File.WriteAllText(Path.Combine(profiles, "profiles.ini"), "[Profile0]\nName=default\nPath=Profiles/p.default\n");
 				MainWindow window = ReadyToConvert(17, "unused");
 				Assert.Empty(Convert(window));
-				string folder = Get<string>(window, "c94dfeda9062e344b57c7bef984dd7293");
+				string folder = Get<string>(window, "importFolderPath");
 				Assert.Equal(File.ReadAllText(Path.Combine(temp, "source", "two.mbox")), File.ReadAllText(Path.Combine(folder, "two")));
 			}
 			finally
@@ -338,7 +338,7 @@ namespace ZalleNex.Tests
 			}));
 			string[] written = Directory.Exists(Path.Combine(target, "large")) ? Directory.GetFiles(Path.Combine(target, "large")) : new string[0];
 			Assert.Contains("large.mbox: stopped after " + written.Length + " messages", File.ReadAllText(LogPath));
-			Assert.False(Get<bool>(window, "c8ec10d4875f14b60ff9789fde65eb0e6"));
+			Assert.False(Get<bool>(window, "stopRequested"));
 		}
 
 		[Fact]
