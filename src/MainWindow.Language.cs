@@ -27,37 +27,37 @@ namespace ZalleNex
                                 // Each language branch reads its own block of string-table
                                 // entries. The argument selects the entry, so changing a number
                                 // changes which text is shown.
-                                text1 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25530);
-                                text2 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25553);
-                                text3 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25566);
-                                text4 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25579);
+                                text1 = ResourceStrings.Get(25530);
+                                text2 = ResourceStrings.Get(25553);
+                                text3 = ResourceStrings.Get(25566);
+                                text4 = ResourceStrings.Get(25579);
                             }
                         } else {
-                            text1 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25400);
-                            text2 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25441);
-                            text3 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25478);
-                            text4 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25513);
+                            text1 = ResourceStrings.Get(25400);
+                            text2 = ResourceStrings.Get(25441);
+                            text3 = ResourceStrings.Get(25478);
+                            text4 = ResourceStrings.Get(25513);
                         }
                     } else {
-                        text1 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25302);
-                        text2 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25337);
-                        text3 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25360);
-                        text4 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25383);
+                        text1 = ResourceStrings.Get(25302);
+                        text2 = ResourceStrings.Get(25337);
+                        text3 = ResourceStrings.Get(25360);
+                        text4 = ResourceStrings.Get(25383);
                     }
                 } else {
-                    text1 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25180);
-                    text2 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25217);
-                    text3 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25254);
-                    text4 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25281);
+                    text1 = ResourceStrings.Get(25180);
+                    text2 = ResourceStrings.Get(25217);
+                    text3 = ResourceStrings.Get(25254);
+                    text4 = ResourceStrings.Get(25281);
                 }
             } else {
-                text1 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25051);
-                text2 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25086);
-                text3 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25107);
-                text4 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25130);
+                text1 = ResourceStrings.Get(25051);
+                text2 = ResourceStrings.Get(25086);
+                text3 = ResourceStrings.Get(25107);
+                text4 = ResourceStrings.Get(25130);
                 // Only index 0 sets text5. For indexes 1 to 4, text5 keeps whatever value the
                 // caller supplied, so callers must give it a usable default.
-                text5 = A.ccf2ded33a17a3d7d067376c349870cd6.c4fb0688fef2f680134dc693b87069672(25149);
+                text5 = ResourceStrings.Get(25149);
             }
         }
     }

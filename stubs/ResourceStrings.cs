@@ -10,15 +10,3 @@ namespace ZalleNex
 		}
 	}
 }
-
-namespace A
-{
-	/// <summary>The second name under which the code reads the hidden strings.</summary>
-	internal static class ccf2ded33a17a3d7d067376c349870cd6
-	{
-		public static string c4fb0688fef2f680134dc693b87069672(int entry)
-		{
-			return ZalleNex.ResourceStrings.Get(entry);
-		}
-	}
-}
