@@ -9,55 +9,55 @@ namespace ZalleNex
         /// 4 assign anything; any other value leaves all five arguments exactly as the caller
         /// passed them.
         /// </summary>
-        private void LoadLanguageTexts(ref string text1, ref string text2, ref string text3, ref string text4, ref string text5) {
-            // con is true when the index does not match, so each else branch below handles the
+        private void LoadLanguageTexts(ref string back, ref string next, ref string help, ref string title, ref string language) {
+            // unmatched is true when the index does not match, so each else branch below handles the
             // index just tested.
-            bool con = !(languageIndex == 0);
-            if (con) {
-                con = !(languageIndex == 1);
-                if (con) {
-                    con = !(languageIndex == 2);
-                    if (con) {
-                        con = !(languageIndex == 3);
-                        if (con) {
-                            con = !(languageIndex == 4);
+            bool unmatched = !(languageIndex == 0);
+            if (unmatched) {
+                unmatched = !(languageIndex == 1);
+                if (unmatched) {
+                    unmatched = !(languageIndex == 2);
+                    if (unmatched) {
+                        unmatched = !(languageIndex == 3);
+                        if (unmatched) {
+                            unmatched = !(languageIndex == 4);
                             // Index 4 is the innermost case. Reaching here means 0 through 3 were
-                            // already ruled out; if con is still true, nothing is assigned.
-                            if (!con) {
+                            // already ruled out; if unmatched is still true, nothing is assigned.
+                            if (!unmatched) {
                                 // Each language branch reads its own block of string-table
                                 // entries. The argument selects the entry, so changing a number
                                 // changes which text is shown.
-                                text1 = ResourceStrings.Get(25530);
-                                text2 = ResourceStrings.Get(25553);
-                                text3 = ResourceStrings.Get(25566);
-                                text4 = ResourceStrings.Get(25579);
+                                back = ResourceStrings.Get(25530);
+                                next = ResourceStrings.Get(25553);
+                                help = ResourceStrings.Get(25566);
+                                title = ResourceStrings.Get(25579);
                             }
                         } else {
-                            text1 = ResourceStrings.Get(25400);
-                            text2 = ResourceStrings.Get(25441);
-                            text3 = ResourceStrings.Get(25478);
-                            text4 = ResourceStrings.Get(25513);
+                            back = ResourceStrings.Get(25400);
+                            next = ResourceStrings.Get(25441);
+                            help = ResourceStrings.Get(25478);
+                            title = ResourceStrings.Get(25513);
                         }
                     } else {
-                        text1 = ResourceStrings.Get(25302);
-                        text2 = ResourceStrings.Get(25337);
-                        text3 = ResourceStrings.Get(25360);
-                        text4 = ResourceStrings.Get(25383);
+                        back = ResourceStrings.Get(25302);
+                        next = ResourceStrings.Get(25337);
+                        help = ResourceStrings.Get(25360);
+                        title = ResourceStrings.Get(25383);
                     }
                 } else {
-                    text1 = ResourceStrings.Get(25180);
-                    text2 = ResourceStrings.Get(25217);
-                    text3 = ResourceStrings.Get(25254);
-                    text4 = ResourceStrings.Get(25281);
+                    back = ResourceStrings.Get(25180);
+                    next = ResourceStrings.Get(25217);
+                    help = ResourceStrings.Get(25254);
+                    title = ResourceStrings.Get(25281);
                 }
             } else {
-                text1 = ResourceStrings.Get(25051);
-                text2 = ResourceStrings.Get(25086);
-                text3 = ResourceStrings.Get(25107);
-                text4 = ResourceStrings.Get(25130);
-                // Only index 0 sets text5. For indexes 1 to 4, text5 keeps whatever value the
+                back = ResourceStrings.Get(25051);
+                next = ResourceStrings.Get(25086);
+                help = ResourceStrings.Get(25107);
+                title = ResourceStrings.Get(25130);
+                // Only index 0 sets language. For indexes 1 to 4, language keeps whatever value the
                 // caller supplied, so callers must give it a usable default.
-                text5 = ResourceStrings.Get(25149);
+                language = ResourceStrings.Get(25149);
             }
         }
     }
