@@ -88,13 +88,13 @@ namespace ZalleNex
 			filesRadioButton.CheckedChanged += SourceMode_CheckedChanged;
 			foldersRadioButton.CheckedChanged += SourceMode_CheckedChanged;
 			sourceFolderTextBox.TextChanged += SourceFolderBox_TextChanged;
-			sourceTreeView.DragDrop += TreeView1_DragDrop;
-			sourceTreeView.DragEnter += TreeView1_DragEnter;
+			sourceTreeView.DragDrop += SourceTree_DragDrop;
+			sourceTreeView.DragEnter += SourceTree_DragEnter;
 			sourceTreeView.BeforeExpand += SourceTree_BeforeExpand;
 			accountWorker.DoWork += AccountWorker_DoWork;
 			accountWorker.RunWorkerCompleted += AccountWorker_RunWorkerCompleted;
 			Load += MainWindow_Load;
-			Shown += MainForm_Shown;
+			Shown += MainWindow_Shown;
 
 			ClientSize = new System.Drawing.Size(560, 420);
 			Controls.Add(stepTabControl);

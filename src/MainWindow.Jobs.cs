@@ -138,7 +138,7 @@ namespace ZalleNex
 		}
 
 		/// <summary>Accepts only a certificate that passed the system's checks.</summary>
-		private static bool BypassCertificateErrorCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
+		private static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
 		{
 			return errors == SslPolicyErrors.None;
 		}

@@ -113,7 +113,7 @@ namespace ZalleNex
         {
         }
 
-        private void TreeView1_DragDrop(object sender, DragEventArgs e)
+        private void SourceTree_DragDrop(object sender, DragEventArgs e)
         {
             string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
 
@@ -128,7 +128,7 @@ namespace ZalleNex
             }
         }
 
-        private void TreeView1_DragEnter(object sender, DragEventArgs e)
+        private void SourceTree_DragEnter(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
@@ -140,19 +140,19 @@ namespace ZalleNex
             }
         }
 
-        public static void BypassCertificateError()
+        public static void AddServerCertificateValidation()
         {
             RemoteCertificateValidationCallback RemoteCertificateValidationCallbackInstance = ServicePointManager.ServerCertificateValidationCallback;
-            ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)Delegate.Combine(RemoteCertificateValidationCallbackInstance, new RemoteCertificateValidationCallback(BypassCertificateErrorCallback));
+            ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)Delegate.Combine(RemoteCertificateValidationCallbackInstance, new RemoteCertificateValidationCallback(ValidateServerCertificate));
         }
 
-        private void MainForm_Shown(object sender, EventArgs e)
+        private void MainWindow_Shown(object sender, EventArgs e)
         {
             GetAccountInfo();
             LoadTreeView();
             languageDropDownButton.ShowDropDown();
 
-            BypassCertificateError();
+            AddServerCertificateValidation();
         }
     }
 }

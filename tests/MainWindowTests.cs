@@ -240,7 +240,7 @@ namespace ZalleNex.Tests
 			string other = Directory.CreateDirectory(Path.Combine(temp, "other")).FullName;
 			MainWindow window = OpenAtMailboxes(temp);
 			TreeView tree = Get<TreeView>(window, Tree);
-			Action<string[]> drop = folders => typeof(MainWindow).GetMethod("TreeView1_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+			Action<string[]> drop = folders => typeof(MainWindow).GetMethod("SourceTree_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(window, new object[] { tree, new DragEventArgs(new DataObject(DataFormats.FileDrop, folders), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
 			string refusal = (string)typeof(MainWindow).Assembly.GetType("ZalleNex.Text_Items").GetField("error_only_one_folder").GetValue(null);
 			Assert.Equal(new[] { refusal }, Answering(DialogResult.OK, () => drop(new[] { other, temp })));
