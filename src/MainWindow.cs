@@ -24,7 +24,7 @@ namespace ZalleNex
 				stepTabControl.SelectedTab.Text = ResourceStrings.Get(659);
 				string message = ResourceStrings.Get(688);
 				System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-				System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
+				System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
 			}
 			else
 			{
@@ -64,7 +64,7 @@ namespace ZalleNex
 							{
 								string message = ResourceStrings.Get(835);
 								System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-								System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
+								System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
 								return;
 							}
 							try
@@ -240,10 +240,9 @@ namespace ZalleNex
 										// created.
 										System.DateTime now = System.DateTime.Now;
 										string stamp = now.ToString(ResourceStrings.Get(2427));
-										packedFilePath = targetFolderTextBox.Text;
-										packedFilePath = packedFilePath + ResourceStrings.Get(2448) + stamp + ResourceStrings.Get(2451);
+										packedFilePath = targetFolderTextBox.Text + ResourceStrings.Get(2448) + stamp + ResourceStrings.Get(2451);
 										targetFolderTextBox.Text = targetFolderTextBox.Text + ResourceStrings.Get(2460);
-										DirectoryInfo createdDirectory = Directory.CreateDirectory(targetFolderTextBox.Text);
+										Directory.CreateDirectory(targetFolderTextBox.Text);
 										jobThread = new System.Threading.Thread(ConvertJob15);
 									}
 									else if ( conversionType == 16 )
@@ -261,7 +260,7 @@ namespace ZalleNex
 										{
 											string message = ResourceStrings.Get(2475);
 											System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-											System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
+											System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
 											return;
 										}
 										if ( ! (Directory.Exists(localFoldersPath)) )
@@ -284,7 +283,7 @@ namespace ZalleNex
 										System.IO.FileStream createdFile = File.Create(importFolderPath);
 										createdFile.Dispose();
 										importFolderPath = localFoldersPath + ResourceStrings.Get(2448) + ResourceStrings.Get(2663) + stamp + ResourceStrings.Get(2682);
-										System.IO.DirectoryInfo createdDirectory = Directory.CreateDirectory(importFolderPath);
+										Directory.CreateDirectory(importFolderPath);
 										targetFolderTextBox.Text = importFolderPath;
 										jobThread = new System.Threading.Thread(ConvertJob17);
 									}
@@ -332,7 +331,7 @@ namespace ZalleNex
 								RestoreControls();
 								string message = ResourceStrings.Get(2704);
 								System.Windows.Forms.MessageBoxButtons buttons = System.Windows.Forms.MessageBoxButtons.OK;
-								System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
+								System.Windows.Forms.MessageBox.Show(message,messageBoxCaption,buttons,System.Windows.Forms.MessageBoxIcon.Exclamation);
 								return;
 							}
 						}
@@ -341,7 +340,7 @@ namespace ZalleNex
 					{
 						// Any exception from the steps above is shown in full in a plain message
 						// box instead of closing the form.
-						System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(error.ToString());
+						System.Windows.Forms.MessageBox.Show(error.ToString());
 					}
 				}
 				else
@@ -390,17 +389,15 @@ namespace ZalleNex
 
 		/// <summary>
 		/// Builds a one-level tree with the machine name as root and one folder node holding a
-		/// single placeholder child. The placeholder probably stands in for the folder's contents
+		/// single placeholder child. The placeholder stands in for the folder's contents
 		/// until the folder is expanded.
 		/// </summary>
 		private void BuildSourceTree()
 		{
 			rootNode = new System.Windows.Forms.TreeNode(Environment.MachineName,0,0) { Name = Environment.MachineName };
-			System.Windows.Forms.TreeNode folderNode;
 			// GetCheckedFiles cuts each name at its last backslash, so the folder's name ends with one.
-			System.Windows.Forms.TreeNode nodBelow2 = new System.Windows.Forms.TreeNode { Text = sourceFolderTextBox.Text, Name = sourceFolderTextBox.Text + @"\", Tag = sourceFolderTextBox.Text, ImageIndex = 2, SelectedImageIndex = 2 };
-			folderNode = nodBelow2; folderNode.Text = sourceFolderTextBox.Text;
-			System.Windows.Forms.TreeNode nodBelow3 = folderNode.Nodes.Add(ResourceStrings.Get(3137));
+			System.Windows.Forms.TreeNode folderNode = new System.Windows.Forms.TreeNode { Text = sourceFolderTextBox.Text, Name = sourceFolderTextBox.Text + @"\", Tag = sourceFolderTextBox.Text, ImageIndex = 2, SelectedImageIndex = 2 };
+			folderNode.Nodes.Add(ResourceStrings.Get(3137));
 			rootNode.Nodes.Add(folderNode);
 			// The tree is shown through Invoke because this method can run off the UI thread.
 			// Invoke blocks until the form has shown the tree.
