@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Security;
 using System.Windows.Forms;
 
 namespace ZalleNex
@@ -119,7 +118,7 @@ namespace ZalleNex
 
             if (paths.Length != 1)
             {
-                DialogResult result = MessageBox.Show(this, Text_Items.error_only_one_folder);
+                MessageBox.Show(this, Text_Items.error_only_one_folder);
             }
             else
             {
@@ -142,8 +141,7 @@ namespace ZalleNex
 
         public static void AddServerCertificateValidation()
         {
-            RemoteCertificateValidationCallback RemoteCertificateValidationCallbackInstance = ServicePointManager.ServerCertificateValidationCallback;
-            ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)Delegate.Combine(RemoteCertificateValidationCallbackInstance, new RemoteCertificateValidationCallback(ValidateServerCertificate));
+            ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
         }
 
         private void MainWindow_Shown(object sender, EventArgs e)
